@@ -112,7 +112,7 @@ public static class Globals
         GameObject _InGameGui = GameObject.Find("_InGameGUI");
         _InGameGui.GetComponent<inGameGui>()._TouchInput.SetActive(false);
 
-        if (_RaceData.raceType == RaceData.RaceType.Standard)
+        if (_RaceData.raceType == RaceData.RaceType.Race)
         {
             // In this GUI a panel is shown by moving it to z = 1026 and hidden at z = -1, rather
             // than by deactivating it.

@@ -38,9 +38,9 @@ public class MenuController : MonoBehaviour
 			PlayerPrefs.Save ();
 		}
 		
-		int no = 10;
+		int no = PlayerPrefs.GetInt("max") - 1;
 		
-		// With no fixed at 10, every one of the ten buttons is enabled and unlocked.
+		// Levels up to the stored highest one are enabled and unlocked; the rest keep their lock.
 		for(int i=0; i<10; i++){
 			if(i <= no){
 				_LevelButtons[i].enabled = true;
@@ -137,7 +137,7 @@ public class MenuController : MonoBehaviour
 			_Levels0Panel.SetActive(true);
 		}else if(_Levels2Panel.activeSelf){
 			_LevelsRightButton.SetActive(true);
-			_Levels0Panel.SetActive(false);
+			_Levels2Panel.SetActive(false);
 			_Levels1Panel.SetActive(true);
 		}
 	}
