@@ -23,20 +23,23 @@ public class MenuTests
 		Assert.True(Play.Find("Song(Clone)").audio.isPlaying);
 	}
 
-	// The stored highest level opens the levels up to it; the others stay locked.
+	// The stored highest level opens the levels up to it; a win of the highest stores the next.
 	[Fact]
-	public void LevelsPastTheStoredHighestStayLocked()
+	public void LevelsPastTheHighestReachedStayLocked()
 	{
 		Play.Start();
 		Play.Do("wait 0.5", "click FrontScreen/Title");
-		Assert.True(Play.Find(L + "Levels0/Level1").GetComponent<UIButton>().isEnabled);
 		Assert.False(Play.Find(L + "Levels0/Level2").GetComponent<UIButton>().isEnabled);
 		Assert.NotNull(Play.Find(L + "Levels0/Level2/Lock"));
 		Play.Do("click " + L + "Levels0/Level2");
 		Assert.Equal("FrontScreen3D", PlayerLoop.scene);
 
-		Play.Start(max: 2);
-		Play.Do("wait 0.5", "click FrontScreen/Title");
+		Play.Do("click " + L + "Levels0/Level1", "wait 1", "key Space", "wait 4.1");
+		Play.DriveToTheFinish("hold UpArrow", "hold N", "wait 2.5", "release N", "release UpArrow");
+		Assert.Equal("Driver 1 finished!", Play.Text("_InGameGUI/Camera/Anchor/Notification/Notif/Label"));
+		Assert.Null(Play.Find("_InGameGUI/Camera/Anchor/EndRacePanel/notFirst"));
+		Play.Do("click _InGameGUI/Camera/Anchor/EndRacePanel/btnMain", "wait 1", "click FrontScreen/Title");
+		Assert.True(Play.Find(L + "Levels0/Level2").GetComponent<UIButton>().isEnabled);
 		Assert.Null(Play.Find(L + "Levels0/Level2/Lock"));
 		Assert.NotNull(Play.Find(L + "Levels0/Level3/Lock"));
 		Play.Do("click " + L + "Levels0/Level2");

@@ -41,6 +41,30 @@ public static class Play
 		return shown;
 	}
 
+	// Runs frames until the condition holds, for at most the seconds given.
+	public static void Until(System.Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 10 && !condition(); i++)
+			Do("wait 0.1");
+		Assert.True(condition());
+	}
+
+	// After the start given, the player's car drives itself (B) and is taken back 5 to 20 m before
+	// the line of its last lap, then driven over it.
+	public static void DriveToTheFinish(params string[] start)
+	{
+		Do(start);
+		Do("key B");
+		Transform line = Race().waypoints[0];
+		Until(() => {
+			Vector3 p = line.InverseTransformPoint(Car(0).transform.position);
+			return Car(0).pData.lap == Globals.numberOfLaps && p.z > 5 && p.z < 20 && Mathf.Abs(p.x) < 5;
+		}, 80);
+		Do("key B", "hold UpArrow");
+		Until(() => Globals.playerFinished, 5);
+		Do("release UpArrow");
+	}
+
 	public static GameObject Find(string path) { return GameObject.Find(path); }
 
 	public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
