@@ -244,7 +244,7 @@ namespace UnityEngine
 
 	public enum TextAnchor
 	{
-		UpperLeft, LowerRight = 8
+		LowerRight = 8
 	}
 
 	public class GUIStyle

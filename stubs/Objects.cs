@@ -27,13 +27,10 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject go = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = go.Clone(null);
-			copy.name = go.name + "(Clone)";
+			GameObject copy = ((GameObject)original).Clone(null);
+			copy.name = original.name + "(Clone)";
 			PlayerLoop.Awaken(copy);
-			if (original is GameObject)
-				return copy;
-			return copy.GetComponent(original.GetType());
+			return copy;
 		}
 
 		public static void DontDestroyOnLoad(Object target)

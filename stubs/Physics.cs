@@ -55,7 +55,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Vector3 relativeVelocity;
-		public Collider collider;
 	}
 
 	public class Rigidbody : Component
@@ -63,12 +62,10 @@ namespace UnityEngine
 		public float mass = 1;
 		public float drag;
 		public float angularDrag = 0.05f;
-		public bool useGravity = true;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;		// world axis, radians per second
 		public Vector3 centerOfMass;		// local
 		public Vector3 inertiaTensor = Vector3.one;	// local principal axes
-		public float maxAngularVelocity = 7;
 
 		Vector3 force, torque;
 		internal HashSet<Collider> inside = new HashSet<Collider>();
@@ -110,15 +107,15 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (useGravity)
-				velocity += Physics.gravity * dt;
+			velocity += Physics.gravity * dt;
 			velocity += force / mass * dt;
 			angularVelocity += InverseInertia(torque) * dt;
 			force = torque = Vector3.zero;
 			velocity *= Mathf.Clamp01(1 - drag * dt);
 			angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
-			if (angularVelocity.magnitude > maxAngularVelocity)
-				angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+			// Unity's default limit of 7 radians per second.
+			if (angularVelocity.magnitude > 7)
+				angularVelocity = angularVelocity.normalized * 7;
 
 			// Moves the centre of mass and turns about it.
 			Vector3 com = worldCenterOfMass + velocity * dt;
@@ -214,7 +211,6 @@ namespace UnityEngine
 						continue;
 					}
 					Collision hit = new Collision();
-					hit.collider = c;
 					hit.relativeVelocity = rb.velocity - (c.attachedRigidbody ? c.attachedRigidbody.velocity : Vector3.zero);
 					rb.transform.position = before;
 					rb.velocity = Vector3.zero;

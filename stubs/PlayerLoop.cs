@@ -325,9 +325,8 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0, Escape = 27, Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, PageUp = 280, PageDown,
-		LeftShift = 304
+		B = 98, C = 99, M = 109, N = 110, P = 112, R = 114,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, PageUp = 280, PageDown
 	}
 
 	public static class Input
