@@ -26,6 +26,13 @@ public class RaceMenuTests
 		Assert.Equal(0, Time.timeScale);
 		Play.Do("click " + A + "Menu/Resume");
 		Assert.Equal(1, Time.timeScale);
+
+		Globals.slomo = true;
+		Play.Do("wait 0.1");
+		Assert.Equal(0.1f, Time.timeScale);
+		Globals.slomo = false;
+		Play.Do("wait 0.1");
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
