@@ -271,7 +271,6 @@ public static class Scenes
 			Label(a + "EndRacePanel/racer" + i + "/lbl_bestlap", "");
 		}
 		Menu(a + "EndRacePanel/btnNext", "Next race", inGameButtonActions.carMenu.NextRace);
-		Menu(a + "EndRacePanel/btnRestart", "Restart race", inGameButtonActions.carMenu.RestertRace);
 		Menu(a + "EndRacePanel/btnMain", "Main menu", inGameButtonActions.carMenu.BackToMain);
 		Label(a + "EndRacePanel/notFirst", "Win the race to go on");
 
