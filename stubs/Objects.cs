@@ -314,8 +314,6 @@ namespace UnityEngine
 			localRotation = (localRotation * Quaternion.Euler(x, y, z)).normalized;
 		}
 
-		public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
-
 		// The old two-argument form: a world axis through this object's position, angle in radians.
 		public void RotateAround(Vector3 axis, float angle)
 		{

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force, Acceleration, Impulse, VelocityChange
+		Force, Acceleration, Impulse
 	}
 
 	public class PhysicMaterial : Object
@@ -86,7 +86,6 @@ namespace UnityEngine
 				case ForceMode.Force: force += f; break;
 				case ForceMode.Acceleration: force += f * mass; break;
 				case ForceMode.Impulse: velocity += f / mass; break;
-				case ForceMode.VelocityChange: velocity += f; break;
 			}
 		}
 

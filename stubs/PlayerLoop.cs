@@ -216,7 +216,6 @@ namespace UnityEngine
 				if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy)
 				{
 					routines.Remove(co);
-					co.done = true;
 					continue;
 				}
 				if (co.Ready(endOfFrame) && !co.Step())
@@ -233,7 +232,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal bool done;
 		float until;
 
 		internal bool Ready(bool endOfFrame)
@@ -247,8 +245,6 @@ namespace UnityEngine
 				return Time.time >= until - 1e-4f;
 			if (w is AsyncOperation)
 				return ((AsyncOperation)w).isDone;
-			if (w is Coroutine)
-				return ((Coroutine)w).done;
 			return true;
 		}
 
@@ -265,10 +261,7 @@ namespace UnityEngine
 				Debug.LogError(e);
 			}
 			if (!more)
-			{
-				done = true;
 				return false;
-			}
 			if (routine.Current is WaitForSeconds)
 				until = Time.time + ((WaitForSeconds)routine.Current).seconds;
 			return true;
