@@ -123,7 +123,8 @@ public static class Host
 		return s.ToString();
 	}
 
-	// One object: active, position, heading and its renderer's materials.
+	// One object: active, position, heading, its renderer's materials (with their main textures),
+	// its label's text and colour and its sprite's name.
 	static string Show(string path)
 	{
 		GameObject go = Find(path);
@@ -136,9 +137,15 @@ public static class Host
 		{
 			List<string> names = new List<string>();
 			foreach (Material m in go.renderer.sharedMaterials)
-				names.Add(m == null ? "none" : m.name);
+				names.Add(m == null ? "none" : m.mainTexture == null ? m.name : m.name + " (" + m.mainTexture.name + ")");
 			s += "\nmaterials = " + string.Join(", ", names);
 		}
+		UILabel l = go.GetComponent<UILabel>();
+		if (l != null)
+			s += "\ntext = " + (l.text ?? "").Replace("\n", "\\n") + "\ncolour = " + l.color;
+		UISprite sprite = go.GetComponent<UISprite>();
+		if (sprite != null)
+			s += "\nsprite = " + sprite.spriteName;
 		return s;
 	}
 

@@ -14,7 +14,7 @@ public static class Scenes
 		"r07_Race_sunset_04_race", "r08_Race_fog_02r_knockout", "r09", "r10" };
 	// Laps and time-trial times of levels 1 to 10, from the loading screen's race info.
 	static readonly int[] laps = { 3, 3, 2, 3, 3, 4, 3, 4, 3, 4 };
-	static readonly float[] times = { 0, 0, 220, 0, 180, 0, 210, 0, 300, 0 };
+	static readonly float[] times = { 0, 0, 220, 0, 180, 0, 0, 0, 300, 0 };
 
 	// What a tap on a button runs besides its own scripts' OnClick.
 	public static Dictionary<GameObject, Action> handlers = new Dictionary<GameObject, Action>();
@@ -102,6 +102,8 @@ public static class Scenes
 			song.AddComponent<DontDestroyHelper>();
 		}
 		m._SongPrefab = song;
+		// What MenuBtnActions' newGame plays.
+		Make("Menus").AddComponent<Animation>();
 	}
 
 	static void CarSelection()
@@ -148,7 +150,8 @@ public static class Scenes
 	}
 
 	// One race scene, read from its name: "knockout" an elimination race, "time" a time trial, an
-	// "r" just before that part a reversed track. The level number gives laps and time.
+	// "r" just before that part a reversed track. The level number gives laps and time; r09, with
+	// no type in its name, is the 5:00 time trial the loading screen gives it.
 	static void Race(string name)
 	{
 		int level = int.Parse(name.Substring(1, 2));
@@ -157,7 +160,7 @@ public static class Scenes
 		master.tag = "WaypointMaster";
 		RaceData race = master.AddComponent<RaceData>();
 		race.raceType = name.Contains("knockout") ? RaceData.RaceType.Elimination
-			: name.Contains("time") ? RaceData.RaceType.TimeTrial : RaceData.RaceType.Race;
+			: name.Contains("time") || name == "r09" ? RaceData.RaceType.TimeTrial : RaceData.RaceType.Race;
 		race.reversed = cut > 0 && name[cut - 1] == 'r';
 		race.numberOfLaps = laps[level - 1];
 		if (race.raceType == RaceData.RaceType.TimeTrial)
@@ -181,12 +184,13 @@ public static class Scenes
 			race.waypoints[i] = wp.transform;
 		}
 
-		// The cars line up two by two behind waypoint 0, facing the way the race goes round.
+		// The cars line up two by two behind waypoint 0, facing the way the race goes round. A time
+		// trial holds the player's car alone.
 		Vector3 dir = (loop[0] - loop[race.reversed ? 1 : loop.Count - 1]).normalized;
 		Vector3 right = new Vector3(dir.z, 0, -dir.x);
 		float heading = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
-		race.players = new MCar[4];
-		for (int i = 0; i < 4; i++)
+		race.players = new MCar[race.raceType == RaceData.RaceType.TimeTrial ? 1 : 4];
+		for (int i = 0; i < race.players.Length; i++)
 		{
 			Vector3 at = loop[0] - dir * (6 + 6 * (i / 2)) + right * (i % 2 == 0 ? -2 : 2);
 			race.players[i] = Car.Build(i == 0 ? "Player" : "Car" + (i + 1), at, heading, i == 0).GetComponent<MCar>();
@@ -225,8 +229,8 @@ public static class Scenes
 		g._gps = Make("MiniMapCamera").AddComponent<gpsMinimap>();
 	}
 
-	// The race's GUI: pre-race info and start lights, the HUD, the end-race table, news, the
-	// in-race menu and the touch buttons.
+	// The race's GUI: pre-race info, the HUD with the start lights (shown through the countdown),
+	// the end-race table, news, the in-race menu and the touch buttons.
 	static inGameGui InGameGui()
 	{
 		const string a = "_InGameGUI/Camera/Anchor/";
@@ -246,7 +250,7 @@ public static class Scenes
 		Make(a + "PredRace/flash").AddComponent<UISprite>();
 		g._StartLights = new GameObject[8];
 		for (int i = 0; i < 8; i++)
-			g._StartLights[i] = Rend(a + "PredRace/Lights/Light" + (i + 1), "LightOff").gameObject;
+			g._StartLights[i] = Rend(a + "InGame/Lights/Light" + (i + 1), "LightOff").gameObject;
 		g._StartLightRed = new Material("LightRed");
 		g._StartLightYellow = new Material("LightYellow");
 		g._StartLightGreen = new Material("LightGreen");

@@ -98,6 +98,8 @@ public class CameraFollowAlt : MonoBehaviour
                     _cam.fov = 60;
                     break;
             }
+            // The nitro lines are turned off with it.
+            Globals._inGameGui.disableNitroLines();
         }
 
         if (Globals.introCameraView)

@@ -37,6 +37,7 @@ public class MCar : MonoBehaviour {
 	protected bool braking;
 	protected bool reversing;
 	protected float stuckTime;
+	protected bool wantedNitro;	//Nitro was asked for last step
 
 	protected CarCrashSnd _crashSnd;
 	protected LensFlareLight[] _stopLights;
@@ -137,11 +138,13 @@ public class MCar : MonoBehaviour {
 			if(nitro <= 0) {
 				nitro = 0;
 				nitroUsing = 0;
-				if(_crashSnd) _crashSnd.playNitroEmpty();
 			}
 		} else {
+			// Asking for nitro with an empty tank sounds once a press.
+			if(wantNitro && !wantedNitro && _crashSnd) _crashSnd.playNitroEmpty();
 			nitroUsing = 0;
 		}
+		wantedNitro = wantNitro;
 		if(nitroUsing > 0) {
 			top *= 1.25f;
 			rigidbody.AddForce(transform.forward * nitroPush, ForceMode.Acceleration);

@@ -130,7 +130,7 @@ public class RaceData : MonoBehaviour {
 				dir3+=360;
 			}
 			if(dir3>180) {
-				dir3=360-dir3;
+				dir3-=360;
 			}
 			((Waypoint)waypoints[i].GetComponent(typeof(Waypoint))).setNextDir(dir3);
 		}

@@ -50,6 +50,7 @@ public class inGameButtonActions : MonoBehaviour {
 				// up.
 				Globals.level += 1;
 				Application.LoadLevel("LoadingScreen");
+				Globals.unpause(true);
 				break;
 			case carMenu.soundToggle:
 				ToggleSound();

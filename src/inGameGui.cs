@@ -173,6 +173,7 @@ public class inGameGui : MonoBehaviour {
 				UniversalInput.SkipKey = false;
 				Globals.level += 1;
 				Application.LoadLevel("LoadingScreen");
+				Globals.unpause(true);
 			}
 		}
 		if(Input.GetKeyDown(KeyCode.PageDown) || UniversalInput.PrevKey) {
@@ -180,6 +181,7 @@ public class inGameGui : MonoBehaviour {
 				UniversalInput.PrevKey = false;
 				Globals.level -= 1;
 				Application.LoadLevel("LoadingScreen");
+				Globals.unpause(true);
 			}
 		}
 		

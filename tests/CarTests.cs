@@ -32,6 +32,11 @@ public class CarTests
 		Play.Do("release N", "release UpArrow", "wait 1");
 		Assert.Equal(60, cam.fov);
 		Assert.False(Play.Find("_InGameGUI/Camera/Anchor/NitroFx/lines").renderer.enabled);
+		// A view change turns the lines off with the widening.
+		Play.Do("hold UpArrow", "hold N", "wait 1", "key C", "release N", "release UpArrow", "wait 1");
+		Assert.Equal(60, cam.fov);
+		Assert.False(Play.Find("_InGameGUI/Camera/Anchor/NitroFx/lines").renderer.enabled);
+		Play.Do("key C", "key C", "wait 1");
 
 		Transform map = Play.Find("MiniMapCamera").transform;
 		Assert.Equal(car.position + Vector3.up * 50, map.position);
@@ -77,6 +82,13 @@ public class CarTests
 		Play.Do("release N", "wait 0.1");
 		Assert.False(snd[2].isPlaying);
 		Assert.Equal("nitroStop", snd[2].oneShots.Last().name);
+		// Running dry sounds once; asking with the tank empty sounds once a press.
+		int stops = snd[2].oneShots.Count;
+		car.nitro = 1;
+		Play.Do("hold N", "wait 0.5");
+		Assert.Equal(stops + 1, snd[2].oneShots.Count);
+		Play.Do("release N", "wait 0.1", "hold N", "wait 0.5", "release N");
+		Assert.Equal(stops + 2, snd[2].oneShots.Count);
 
 		Play.Do("release UpArrow", "hold DownArrow", "wait 0.3");
 		Assert.Equal(1, stop.intensity);

@@ -91,7 +91,7 @@ public class MenuTests
 		Play.Start(level: 5);
 		Play.Do("wait 0.05");
 		Assert.Equal("[FFFFFF]TYPE:[-] Time Trial\n[FFFFFF]TIME:[-] 3:00\n[FFFFFF]LAPS:[-] 3\n[FFFFFF]WEATHER:[-] Rain", Play.Text(p + "RaceInfo"));
-		Assert.Equal("minimapTrack5", Play.Find(p + "map").renderer.material.mainTexture.name);
+		Assert.EndsWith("materials = map (minimapTrack5)", Play.Do("show " + p + "map"));
 		UILabel loading = Play.Find("UICam").GetComponent<LoadigScreenScript>()._LoadingLabel;
 		Play.Do("wait 0.3");
 		Assert.Equal("Loading.", loading.text);

@@ -54,8 +54,10 @@ public class RaceMenuTests
 		Assert.Equal("r01_Race_day_02_race", PlayerLoop.scene);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("Sound: Off", Play.Text(A + "Menu/Sound/Label"));
-		Play.Do("click " + A + "Menu/Next", "wait 1");
+		Play.Do("key Space", "wait 4.1", "key Escape", "wait 0.3", "click " + A + "Menu/Next", "wait 1");
 		Assert.Equal("r02_Race_rain_01_knockout", PlayerLoop.scene);
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Globals.paused());
 		Play.Do("click " + A + "Menu/Main", "wait 1");
 		Assert.Equal("FrontScreen3D", PlayerLoop.scene);
 	}
@@ -64,18 +66,23 @@ public class RaceMenuTests
 	[Fact]
 	public void SkipKeysStayWithinTheLevels()
 	{
-		Play.Start(level: 8);
-		Play.Do("wait 1", "key PageUp", "wait 1");
+		// Paused, too.
+		Play.Race(8);
+		Play.Do("key Escape", "wait 0.3", "key PageUp", "wait 1");
 		Assert.Equal("r09", PlayerLoop.scene);
+		Assert.Equal(1, Time.timeScale);
 		Play.Do("key PageUp", "wait 1");
 		Assert.Equal(9, Globals.level);
 		Assert.Equal("r09", PlayerLoop.scene);
 		Play.Do("hold " + A + "TouchPanel/Prev", "wait 0.1", "release " + A + "TouchPanel/Prev", "wait 1");
 		Assert.Equal("r08_Race_fog_02r_knockout", PlayerLoop.scene);
 
-		Play.Start(level: 1);
-		Play.Do("wait 1", "key PageDown", "wait 1");
+		Play.Race(2);
+		Play.Do("key Escape", "wait 0.3", "key PageDown", "wait 1");
 		Assert.Equal("r01_Race_day_02_race", PlayerLoop.scene);
+		Assert.Equal(1, Time.timeScale);
+		Play.Do("key PageDown", "wait 1");
+		Assert.Equal(1, Globals.level);
 		Play.Do("hold " + A + "TouchPanel/Skip", "wait 0.1", "release " + A + "TouchPanel/Skip", "wait 1");
 		Assert.Equal(2, Globals.level);
 	}
@@ -85,6 +92,8 @@ public class RaceMenuTests
 	{
 		Play.Start();
 		Play.Do("wait 1");
+		MenuBtnActions.doAction("newGame", false);
+		Assert.True(Play.Find("Menus").animation.isPlaying);
 		MenuBtnActions.doAction("gotoPickScreen", false);
 		Play.Do("wait 0.1");
 		Assert.Equal("carSelectionScreen", PlayerLoop.scene);

@@ -21,6 +21,7 @@ public class RaceSetupTests
 		RaceData r = Play.Race();
 		Assert.Equal(new[] { "Waypoint0", "Waypoint12", "Waypoint11" }, new[] { r.waypoints[0].name, r.waypoints[1].name, r.waypoints[2].name });
 		Assert.Equal(-45, Turn("Waypoint2"), 1);
+		Assert.Equal(-22.5f, Turn("Waypoint1"), 1);
 		float path = 0;
 		for (int i = 0; i < r.waypoints.Length; i++)
 			path += Vector3.Distance(r.waypoints[i].position, r.waypoints[(i + 1) % r.waypoints.Length].position);

@@ -6,7 +6,7 @@ public class RaceTests
 {
 	const string A = "_InGameGUI/Camera/Anchor/";
 
-	static string Light(int i) { return Play.Find(A + "PredRace/Lights/Light" + i).renderer.material.name; }
+	static string Light(int i) { return Play.Find(A + "InGame/Lights/Light" + i).renderer.material.name; }
 
 	[Fact]
 	public void IntroSwaysUntilAKeyThenLightsCountDown()
@@ -90,7 +90,7 @@ public class RaceTests
 		Assert.Equal("Driver 4 finished!", Play.Text(A + "Notification/Notif/Label"));
 		Assert.Equal(1026, Play.Find(A + "EndRacePanel").transform.localPosition.z);
 		Assert.Matches("^00:4[0-9]:[0-9][0-9]$", Play.Text(A + "EndRacePanel/racer" + place + "/lbl_time"));
-		Assert.Equal("icoPlayer", Play.Find(A + "EndRacePanel/racer" + place + "/ico").GetComponent<UISprite>().spriteName);
+		Assert.EndsWith("sprite = icoPlayer", Play.Do("show " + A + "EndRacePanel/racer" + place + "/ico"));
 		Assert.False(Play.Find(A + "EndRacePanel/btnNext").GetComponent<UIButton>().isEnabled);
 		Assert.Equal(1, PlayerPrefs.GetInt("max"));
 		Assert.Null(Play.Find(A + "TouchPanel"));
@@ -99,13 +99,19 @@ public class RaceTests
 	[Fact]
 	public void TimeTrialTurnsRedRunsOutOrIsWellDone()
 	{
-		Play.Race(3, max: 3);
+		// Level 9 is the 5:00 one; a time trial holds the player's car alone.
+		Play.Start(level: 9, max: 9);
+		Play.Do("wait 1");
+		Assert.Equal("05:00:00", Play.Text(A + "InGame/Time"));
 		Assert.Null(Play.Find(A + "InGame/Place"));
+		Assert.Null(Play.Find("Car2"));
+
+		Play.Race(3, max: 3);
 		Play.Race().raceTime = 16;
 		Play.Do("wait 0.5");
-		Assert.Equal(Color.white, Play.Find(A + "InGame/Time").GetComponent<UILabel>().color);
+		Assert.EndsWith("colour = RGBA(1.000, 1.000, 1.000, 1.000)", Play.Do("show " + A + "InGame/Time"));
 		Play.Do("wait 1");
-		Assert.Equal(Color.red, Play.Find(A + "InGame/Time").GetComponent<UILabel>().color);
+		Assert.EndsWith("colour = RGBA(1.000, 0.000, 0.000, 1.000)", Play.Do("show " + A + "InGame/Time"));
 		Play.Do("wait 15");
 		Assert.Equal("Too slow,", Play.Text(A + "BadNews/LabelSmall"));
 		Assert.Equal("Time is up!", Play.Text(A + "BadNews/Label"));
