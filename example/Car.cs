@@ -37,14 +37,6 @@ public static class Car
 
 		MCar mcar = car.AddComponent<MCar>();
 		mcar.is_player = player;
-		mcar.highSpeed = 80;
-		mcar.acceleration = 6;
-		mcar.brakeForce = 8;
-		mcar.motorInertia = 1000;
-		mcar.maxSteer = 30;
-		mcar.sideGrip = 12;
-		mcar.nitroPush = 5;
-		mcar.nitroDrain = 20;
 		mcar.wheels = new MWheel[] {
 			Wheel(car, "WheelFL", new Vector3(-0.8f, -0.3f, 1.3f), false),
 			Wheel(car, "WheelFR", new Vector3(0.8f, -0.3f, 1.3f), false),
@@ -91,19 +83,14 @@ public static class Car
 		w.suspensionRange = 0.35f;
 		w.suspensionForce = 1100;
 		w.suspensionDamp = 300;
-		w.compressionFrictionFactor = 0;
 		w.sidewaysFriction = 800;
 		w.sidewaysSlipFriction = 500;
 		w.sidewaysSlipForce = 2000;
 		w.sidewaysSlipVelocity = 10;
-		w.sidewaysStiffnessFactor = 0;
-		w.sidewaysDamp = 0;
 		w.forwardFriction = 600;
 		w.forwardSlipFriction = 400;
 		w.forwardSlipForce = 1000;
 		w.forwardSlipVelocity = 10;
-		w.forwardStiffnessFactor = 0;
-		w.frictionSmoothing = 0;
 		return w;
 	}
 
