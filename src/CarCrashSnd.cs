@@ -68,6 +68,7 @@ public class CarCrashSnd : MonoBehaviour
                 // the stop clip plays once.
                 if (!AS_nitro.isPlaying)
                 {
+                    AS_nitro.clip = nitroSnd;
                     AS_nitro.Play();
                 }
             }
@@ -78,7 +79,8 @@ public class CarCrashSnd : MonoBehaviour
                     if (AS_nitro.clip != nitroStop)
                     {
                         AS_nitro.Stop();
-                        AS_nitro.PlayOneShot(nitroStop);
+                        AS_nitro.clip = nitroStop;
+                        AS_nitro.Play();
                     }
                 }
             }

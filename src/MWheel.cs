@@ -171,7 +171,7 @@ public class MWheel : MonoBehaviour {
 		// turns about 1146 degrees per second.
 		graphic.transform.Rotate(360 * (speed/wheelCircumference) * Time.fixedDeltaTime , 0, 0);
 		
-		if(Mathf.Abs(sideSlip) > 2.5f || forwardSlip > 1.5f) {
+		if(hit.collider != null && (Mathf.Abs(sideSlip) > 2.5f || forwardSlip > 1.5f)) {
 			car.shootSmoke(hit.point, 1);
 		}
 		

@@ -17,8 +17,8 @@ public class MainMenu : MonoBehaviour {
 	void Update () {
 		if(animating){
 			cAnim += Time.deltaTime;
-			// Stops once, on the first frame whose elapsed time falls between 1.6 and 1.8 seconds.
-			if(cAnim > 1.6f && cAnim < 1.8f){
+			// Stops once, on the first frame whose elapsed time passes 1.6 seconds.
+			if(cAnim > 1.6f){
 				ani.Stop();
 				animating = false;
 			}

@@ -250,9 +250,9 @@ public class PlayerData : MonoBehaviour {
 						+ Globals.lastFinished + " finished!", _Color, true);
 				}
 				
-				// Raises the lap by at least 11, which lifts a finished car's destination above
-				// any car still racing.
-				_lap += 10 + Globals.lastFinished;
+				// Raises the lap by 10 less the finishing place, which lifts a finished car's
+				// destination above any car still racing and keeps earlier finishers ahead.
+				_lap += 10 - Globals.lastFinished;
 				if(_car.is_player) {
 					Globals.playerFinishedRace();
 					// Cleared so this player block runs only once.

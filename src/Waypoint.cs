@@ -38,7 +38,7 @@ public class Waypoint : MonoBehaviour {
 				if (nextIndex >= rd.waypoints.Length) {
 					nextIndex = 0;
 				}
-				_nextDir = MathExt.Atan2Deg(rd.waypoints[currentIndex].position.x - rd.waypoints[nextIndex].position.x, rd.waypoints[currentIndex].position.z - rd.waypoints[nextIndex].position.z);
+				_nextDir = MathExt.Atan2Deg(rd.waypoints[nextIndex].position.x - rd.waypoints[currentIndex].position.x, rd.waypoints[nextIndex].position.z - rd.waypoints[currentIndex].position.z);
 			}
 		}
 	}

@@ -104,19 +104,24 @@ namespace UnityEngine
 		public float maxDistance = 500;
 		public AudioRolloffMode rolloffMode;
 		public List<AudioClip> oneShots = new List<AudioClip>();
-		float startedAt = -1;
+		float startedAt = -1, oneShotsEnd = -1;
 
 		public void Play() { startedAt = clip == null ? -1 : Time.realtimeSinceStartup; }
-		public void Stop() { startedAt = -1; }
+		public void Stop() { startedAt = oneShotsEnd = -1; }
 
-		// Plays until Stop or until the clip's length has passed; loop keeps it going.
+		// Plays until Stop or until the clip's length has passed; loop keeps it going. A one-shot
+		// counts as playing too.
 		public bool isPlaying
 		{
-			get { return startedAt >= 0 && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length); }
+			get { return startedAt >= 0 && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length) || Time.realtimeSinceStartup < oneShotsEnd; }
 		}
 
-		public void PlayOneShot(AudioClip c) { oneShots.Add(c); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { oneShots.Add(c); }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
+		public void PlayOneShot(AudioClip c, float volumeScale)
+		{
+			oneShots.Add(c);
+			oneShotsEnd = Mathf.Max(oneShotsEnd, Time.realtimeSinceStartup + c.length);
+		}
 
 		internal override Component Copy()
 		{

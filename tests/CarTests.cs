@@ -79,16 +79,19 @@ public class CarTests
 		Play.Do("hold UpArrow", "hold N", "wait 0.5");
 		Assert.True(snd[2].isPlaying);
 		Assert.Equal(0, stop.intensity);
+		// The loop gives way to the stop clip, which plays once; the loop comes back with nitro.
 		Play.Do("release N", "wait 0.1");
+		Assert.Equal("nitroStop", snd[2].clip.name);
+		Play.Do("wait 0.6");
 		Assert.False(snd[2].isPlaying);
-		Assert.Equal("nitroStop", snd[2].oneShots.Last().name);
-		// Running dry sounds once; asking with the tank empty sounds once a press.
-		int stops = snd[2].oneShots.Count;
+		Play.Do("hold N", "wait 0.1");
+		Assert.Equal("nitro", snd[2].clip.name);
+		// Running dry plays the stop clip; asking with the tank empty sounds once a press.
 		car.nitro = 1;
-		Play.Do("hold N", "wait 0.5");
-		Assert.Equal(stops + 1, snd[2].oneShots.Count);
+		Play.Do("wait 0.5");
+		Assert.Equal("nitroStop", snd[2].clip.name);
 		Play.Do("release N", "wait 0.1", "hold N", "wait 0.5", "release N");
-		Assert.Equal(stops + 2, snd[2].oneShots.Count);
+		Assert.Equal("nitroStop", snd[2].oneShots.Single().name);
 
 		Play.Do("release UpArrow", "hold DownArrow", "wait 0.3");
 		Assert.Equal(1, stop.intensity);

@@ -88,6 +88,8 @@ public class RaceTests
 		Play.DriveToTheFinish("wait 3");
 		int place = 4;
 		Assert.Equal("Driver 4 finished!", Play.Text(A + "Notification/Notif/Label"));
+		Play.Do("wait 0.1");
+		Assert.Equal(place, Play.Race().positions[0]);
 		Assert.Equal(1026, Play.Find(A + "EndRacePanel").transform.localPosition.z);
 		Assert.Matches("^00:4[0-9]:[0-9][0-9]$", Play.Text(A + "EndRacePanel/racer" + place + "/lbl_time"));
 		Assert.EndsWith("sprite = icoPlayer", Play.Do("show " + A + "EndRacePanel/racer" + place + "/ico"));
