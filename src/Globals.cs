@@ -29,7 +29,7 @@ public static class Globals
     public static bool getMuted()
     {
         // Muted means the stored volume is exactly zero. Any positive value counts as unmuted.
-        return VOLUME == 0 ? true : false; ;
+        return VOLUME == 0;
     }
 
     //Gets the audio sources volume

@@ -52,8 +52,7 @@ public class LensFlareLight : MonoBehaviour
 			
 			// 1 when the camera looks straight into the light's front, 0 side-on, below 0 from
 			// behind.
-			float d = Vector3.Dot(Globals.mainCamera.forward, -transform.forward);
-			_dirIntensity = d;
+			_dirIntensity = Vector3.Dot(Globals.mainCamera.forward, -transform.forward);
 			
 			setIntensity(_intensity);
 			

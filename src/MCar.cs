@@ -244,7 +244,7 @@ public class MCar : MonoBehaviour {
 		dir.y = 0;
 		Vector3 pos = from.position;
 		RaycastHit hit;
-		if(Physics.Raycast(pos + Vector3.up * 20, Vector3.down, out hit, 50, (int)Globals._GroundLayer)) {
+		if(Physics.Raycast(pos + Vector3.up * 20, Vector3.down, out hit, 50, Globals._GroundLayer)) {
 			pos = hit.point;
 		}
 		transform.position = pos + Vector3.up;

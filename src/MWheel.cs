@@ -77,7 +77,7 @@ public class MWheel : MonoBehaviour {
 		
 		// The ray reaches suspensionRange plus wheelRadius. Anything farther counts as airborne.
 		if ( Physics.Raycast(transform.position, vd, out hit, 
-		                   suspensionRange + wheelRadius, (int)Globals._GroundLayer)){
+		                   suspensionRange + wheelRadius, Globals._GroundLayer)){
 			Vector3 pointVelocity = transform.InverseTransformDirection(
 				parent.GetPointVelocity(hit.point));
 			
@@ -85,11 +85,10 @@ public class MWheel : MonoBehaviour {
 			// Example: range 0.3, radius 0.2 and distance 0.25 give 0.5.
 			float compression = 1-hit.distance/(suspensionRange+wheelRadius);
 			//Suspension
-			float dampingForce = pointVelocity.y * suspensionDamp;
 			Vector3 suspensionForce = -vd * compression * this.suspensionForce;
 			
 			//Suspension damping
-			Vector3 dampPointVelocity = new Vector3(pointVelocity.x, pointVelocity.y, pointVelocity.z);
+			Vector3 dampPointVelocity = pointVelocity;
 			// Only the vertical point velocity is damped here.
 			dampPointVelocity.z = dampPointVelocity.x = 0;
 			Vector3 suspensionDampingForce = transform.TransformDirection(dampPointVelocity) * suspensionDamp * -1;
@@ -100,7 +99,7 @@ public class MWheel : MonoBehaviour {
 			// of 1 or more gives full slip friction.
 			float nConstantForce = Mathf.Lerp(forwardFriction, forwardSlipFriction, forwardSlip*forwardSlip);
 			// A factor of 0 ignores compression, and 1 scales grip fully by it.
-			float nCompForce = Mathf.Lerp(nConstantForce, nConstantForce*compression*1, compressionFrictionFactor);
+			float nCompForce = Mathf.Lerp(nConstantForce, nConstantForce*compression, compressionFrictionFactor);
 			// Only forward friction uses the ground material's dynamicFriction.
 			nCompForce *= hit.collider.material.dynamicFriction; 
 			// Zero or less applies the target at once. Otherwise each step closes
@@ -113,7 +112,7 @@ public class MWheel : MonoBehaviour {
 			//Sideways friction
 			sidewaysDifference = pointVelocity.x;
 			float sConstantForce = Mathf.Lerp(sidewaysFriction, sidewaysSlipFriction, sideSlip*sideSlip);
-			float sCompForce = Mathf.Lerp(sConstantForce, sConstantForce*compression*1, compressionFrictionFactor);
+			float sCompForce = Mathf.Lerp(sConstantForce, sConstantForce*compression, compressionFrictionFactor);
 			usedSideFriction = frictionSmoothing <= 0 ? sCompForce : Mathf.Lerp(usedSideFriction, sCompForce, (Time.fixedDeltaTime / frictionSmoothing) );
 			Vector3 sidewaysFrictionForce = transform.TransformDirection(new Vector3(sidewaysDifference * -1, 0, 0))
 				* usedSideFriction;
@@ -122,7 +121,7 @@ public class MWheel : MonoBehaviour {
 			sideSlip = Mathf.Lerp(sidewaysFrictionForce.magnitude/sidewaysSlipForce, Mathf.Abs(sidewaysDifference) * -1/sidewaysSlipVelocity, sidewaysStiffnessFactor);
 
 			//Sideways friction damping
-			dampPointVelocity = new Vector3(pointVelocity.x, pointVelocity.y, pointVelocity.z);
+			dampPointVelocity = pointVelocity;
 			dampPointVelocity.z = dampPointVelocity.y = 0;
 			Vector3 sidewaysDampingForce = transform.TransformDirection(dampPointVelocity) * sidewaysDamp * -1;
 
@@ -179,12 +178,12 @@ public class MWheel : MonoBehaviour {
 	
 	public bool isGrounded() {
 		// hit is reset on every CarUpdate, so this reflects the last call.
-		return (hit.collider != null) ? true : false; 
+		return hit.collider != null;
 	}
 	
 	public bool isNonInvisGrounded() {
 		// Same as isGrounded, but colliders on layer 16 do not count.
-		return (hit.collider != null && hit.collider.gameObject.layer != 16) ? true : false; 
+		return hit.collider != null && hit.collider.gameObject.layer != 16;
 	}
 	
 	public RaycastHit getHitInfo() {

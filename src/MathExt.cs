@@ -28,17 +28,13 @@ public static class MathExt
 	/// is NaN.
 	/// </summary>
 	public static float DistanceFromLine(Vector2 P, Vector2 A, Vector2 B){
-		float dist = Mathf.Abs((B.x-A.x)*(A.y-P.y)-(A.x-P.x)*(B.y-A.y)) / 
+		return Mathf.Abs((B.x-A.x)*(A.y-P.y)-(A.x-P.x)*(B.y-A.y)) / 
 			Mathf.Sqrt(Mathf.Pow(B.x-A.x,2) + Mathf.Pow(B.y-A.y,2));
-		
-		return dist;
 	}
 	
 	public static float DistanceFromLine(float Px, float Py, float Ax, float Ay, float Bx, float By){
-		float dist = Mathf.Abs((Bx-Ax)*(Ay-Py)-(Ax-Px)*(By-Ay)) / 
+		return Mathf.Abs((Bx-Ax)*(Ay-Py)-(Ax-Px)*(By-Ay)) / 
 			Mathf.Sqrt(Mathf.Pow(Bx-Ax,2) + Mathf.Pow(By-Ay,2));
-		
-		return dist;
 	}
 	
 	/// <summary>
@@ -68,7 +64,7 @@ public static class MathExt
 		int m = s / 60;
 		s = s % 60;
 		
-		ms = Mathf.FloorToInt(ms/10);
+		ms = ms/10;
 		
 		return ((m < 10) ? "0" : "") + m + ":" + ((s < 10) ? "0" : "") + s + ":" 
 			+ ((ms < 10) ? "0" : "") + ms;

@@ -132,9 +132,8 @@ public class PlayerData : MonoBehaviour {
 		// Advances when the car is on the waypoint's negative local z side. Each waypoint's
 		// orientation therefore decides where it counts as passed.
 		if (currentWP) {
-			Vector3 relTr11 = currentWP.InverseTransformPoint (transform.position);
-			relTr = relTr11;
-			if (relTr11.z < 0) {
+			relTr = currentWP.InverseTransformPoint (transform.position);
+			if (relTr.z < 0) {
 								nextWaypoint ();
 						}
 			

@@ -132,7 +132,7 @@ public class RaceData : MonoBehaviour {
 			if(dir3>180) {
 				dir3-=360;
 			}
-			((Waypoint)waypoints[i].GetComponent(typeof(Waypoint))).setNextDir(dir3);
+			waypoints[i].GetComponent<Waypoint>().setNextDir(dir3);
 		}
 	}
 	

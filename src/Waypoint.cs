@@ -30,7 +30,7 @@ public class Waypoint : MonoBehaviour {
 	/// first. It does nothing if this transform is not in the list.
 	/// </summary>
 	public void calculateNextDir () {
-		RaceData rd = (RaceData)GameObject.FindGameObjectWithTag("WaypointMaster").GetComponent(typeof(RaceData));
+		RaceData rd = GameObject.FindGameObjectWithTag("WaypointMaster").GetComponent<RaceData>();
 		if(rd!=null) {
 			int currentIndex = MathExt.IndexOf(rd.waypoints, this.transform);
 			if (currentIndex>-1) {

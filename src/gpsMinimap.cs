@@ -36,11 +36,7 @@ public class gpsMinimap : MonoBehaviour
 
 		if(target!=null) {
 			_MiniMapCamera.transform.position = target.position + new Vector3(0,50f,0);
-			Quaternion tmpRot = _MiniMapCamera.transform.rotation;
-			
-			tmpRot = Quaternion.Euler(90,target.rotation.eulerAngles.y, 0);
-			
-			_MiniMapCamera.transform.rotation = tmpRot;
+			_MiniMapCamera.transform.rotation = Quaternion.Euler(90,target.rotation.eulerAngles.y, 0);
 		}
 	}
 }

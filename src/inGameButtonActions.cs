@@ -93,12 +93,12 @@ public class inGameButtonActions : MonoBehaviour {
 		// and the label change.
 		GameObject audioHolder = GameObject.Find("Song(Clone)");
 		if(Globals.musicEnabled) {
-			if((bool)audioHolder) {
+			if(audioHolder) {
 				audioHolder.audio.volume = 0.5f;
 			}
 			transform.FindChild("Label").GetComponent<UILabel>().text = "Music: On";
 		} else {
-			if((bool)audioHolder) {
+			if(audioHolder) {
 				audioHolder.audio.volume = 0.0f;
 			}
 			transform.FindChild("Label").GetComponent<UILabel>().text = "Music: Off";

@@ -121,7 +121,7 @@ public class inGameGui : MonoBehaviour {
 		if(lblNitro)
 			_lblNitro = lblNitro.GetComponent<UILabel>();
 		
-		_raceData = (RaceData)GameObject.FindGameObjectWithTag("WaypointMaster").GetComponent(typeof(RaceData));
+		_raceData = GameObject.FindGameObjectWithTag("WaypointMaster").GetComponent<RaceData>();
 		_anchor = transform.FindChild("Camera").FindChild("Anchor");
 		
 		// Shows the time-trial start time before the first Update.
