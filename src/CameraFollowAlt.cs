@@ -217,11 +217,11 @@ public class CameraFollowAlt : MonoBehaviour
                     // dist2 7 and a hit 4 away, it rises 3.6.
                     if (Physics.Raycast(lookAt, -transform.forward, out hit, Vector3.Distance(transform.position, lookAt), _cameraCollisionMask))
                     {
-                        Vector3 posss = hit.point;
-                        Vector3 cur = target.position - posss;
-                        float fff = dist2 - cur.magnitude;
-                        posss.y += fff * 1.2f;
-                        transform.position = posss;
+                        Vector3 camPos = hit.point;
+                        Vector3 cur = target.position - camPos;
+                        float lostDist = dist2 - cur.magnitude;
+                        camPos.y += lostDist * 1.2f;
+                        transform.position = camPos;
                         transform.LookAt(lookAt);
                     }
                 }

@@ -16,7 +16,7 @@ public class CarCrashSnd : MonoBehaviour
 	protected AudioSource AS_skid;
     protected AudioSource AS_nitro;
 	
-	protected float shkripa = 0;
+	protected float skidTimer = 0;
 	protected float skidVol = 0;
 
     protected MCar _car;
@@ -53,8 +53,8 @@ public class CarCrashSnd : MonoBehaviour
             }
             AS_skid.volume = skidVol;
 
-            shkripa -= Time.deltaTime;
-            if (shkripa <= 0)
+            skidTimer -= Time.deltaTime;
+            if (skidTimer <= 0)
             {
                 AS_skid.Stop();
             }
@@ -123,7 +123,7 @@ public class CarCrashSnd : MonoBehaviour
 	{
 		if(Globals.soundEnabled)
 		{
-			shkripa = 0.1f;
+			skidTimer = 0.1f;
 			if (!AS_skid.isPlaying)
 			{
 				AS_skid.clip = Skid;

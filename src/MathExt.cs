@@ -49,13 +49,13 @@ public static class MathExt
 	    return angle;
 	}
 		
-	public static string formatTime(float milliseconds){
-		if(milliseconds < 0) {
+	public static string formatTime(float seconds){
+		if(seconds < 0) {
 			return "--:--:--";	
 		}
 		
 		// The input is in seconds. Example: 75.456 becomes 75456 ms and then "01:15:45".
-		int time = Mathf.FloorToInt(milliseconds * 1000);
+		int time = Mathf.FloorToInt(seconds * 1000);
 		
 		int ms = time % 1000;
 		int s = time / 1000;

@@ -19,7 +19,7 @@ public class PlayerData : MonoBehaviour {
 	protected bool _playerFinished;
 	protected MCar _car;
 	
-	public Vector3 stagaznam;	
+	public Vector3 relToPrevWP;	//Position relative to prevWP, facing currentWP
 	protected GameObject go;
 	
 	public Transform currentWP; //Current waypoint; the one most immediately ahead of me
@@ -142,11 +142,11 @@ public class PlayerData : MonoBehaviour {
 			float dir = MathExt.Atan2Deg(currentWP.position.x - prevWP.position.x, currentWP.position.z - prevWP.position.z);
 			
 			float dist1 = Vector2.Distance(new Vector2(currentWP.position.x, currentWP.position.z), new Vector2(prevWP.position.x, prevWP.position.z));
-			dist1 = (stagaznam.z/dist1);
+			dist1 = (relToPrevWP.z/dist1);
 			
 			// Progress is laps times the waypoint count, plus the previous index, plus the
 			// fraction of the current segment. Example: 8 waypoints, lap 2, index 3 and 40% give
-			// 19.4. stagaznam is set below, so the fraction uses last frame's position.
+			// 19.4. relToPrevWP is set below, so the fraction uses last frame's position.
 			_destination = _lap * _raceData.waypoints.Length + prevWP_ind + (dist1);
 			
 			// DummyHelper is shared by all cars. Each sets it before reading, within its own
@@ -155,7 +155,7 @@ public class PlayerData : MonoBehaviour {
 				go.transform.position = prevWP.position;
 				go.transform.eulerAngles = new Vector3(0,dir,0);
 				
-				stagaznam = go.transform.InverseTransformPoint(transform.position);
+				relToPrevWP = go.transform.InverseTransformPoint(transform.position);
 			}
 		}
 		

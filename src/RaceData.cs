@@ -201,8 +201,8 @@ public class RaceData : MonoBehaviour {
 				// numberOfPlayers drops here, so on the next call the last place is one lower and
 				// a different car can be picked.
 				Globals.numberOfPlayers -= 1;
-                inGameGui _lblPos = GameObject.Find("_InGameGUI").GetComponent<inGameGui>();
-                _lblPos.DisplayNotification("Driver eliminated!", Color.red);
+                inGameGui gui = GameObject.Find("_InGameGUI").GetComponent<inGameGui>();
+                gui.DisplayNotification("Driver eliminated!", Color.red);
 				// Index 0 is the human driver throughout these scripts.
 				if(lastId==0) {
 					Globals.displayBadNewsMessage("You are", "Eliminated!", true);

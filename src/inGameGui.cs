@@ -386,7 +386,7 @@ public class inGameGui : MonoBehaviour {
 	
 	
 	
-	public void updateNitroLines(float a) {
+	public void updateNitroLines(float amount) {
 		if(!nitroLines.renderer.enabled) {
 			nitroLines.renderer.enabled = true;
 		}
