@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 17: cameras, powerups, sounds and lights of the car.
+// Cameras, powerups, sounds and lights of the car.
 public class CarTests
 {
 	[Fact]

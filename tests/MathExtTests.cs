@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 20's MathExt helpers, on objects made in the stand-in.
+// The MathExt helpers, on objects made in the stand-in.
 public class MathExtTests
 {
 	[Fact]

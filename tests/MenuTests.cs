@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 4: front screen, video ad, car selection, loading screen.
+// Front screen, video ad, car selection, loading screen.
 public class MenuTests
 {
 	const string L = "FrontScreen/LevelSelection/";

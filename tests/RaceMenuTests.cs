@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 12 to 14 and 18: pause, the in-race menu, level skip keys, menu button actions.
+// Pause, the in-race menu, level skip keys, menu button actions.
 public class RaceMenuTests
 {
 	const string A = "_InGameGUI/Camera/Anchor/";

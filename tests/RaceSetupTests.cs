@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 5: race set-up by RaceData.Awake.
+// Race set-up by RaceData.Awake.
 public class RaceSetupTests
 {
 	static float Turn(string waypoint) { return Play.Find("WaypointMaster/" + waypoint).GetComponent<Waypoint>().nextDir; }

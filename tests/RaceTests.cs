@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 to 11: intro and countdown, driving, laps and places, finishing, time trial, elimination.
+// Intro and countdown, driving, laps and places, finishing, time trial, elimination.
 public class RaceTests
 {
 	const string A = "_InGameGUI/Camera/Anchor/";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 19 and 20: the win screen and the small parts; the loading screen's table of levels.
+// The win screen and the small parts; the loading screen's table of levels.
 public class ScreenTests
 {
 	[Fact]
